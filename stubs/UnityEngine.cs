@@ -233,7 +233,7 @@ namespace UnityEngine
     /// </summary>
     public static class Host
     {
-        public const float deltaTime = 0.02f;
+        private const float deltaTime = 0.02f;
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         public static readonly List<GameObject> objects = new List<GameObject>();
         public static double time;
