@@ -149,7 +149,7 @@ public class VRInputManager : MonoBehaviour {
         if (blackImage.fillAmount >= 1)
         {
             playerCam.GetComponent<GvrHead>().trackRotation = false;
-            playerCam.localRotation = new Quaternion(0f, 0f,0f,0f);
+            playerCam.localRotation = new Quaternion(0f, 0f,0f,1f);
             CancelInvoke("OpenBlackImage");
             
 			InvokeRepeating("CloseBlackImage", 1f, 0.007f);

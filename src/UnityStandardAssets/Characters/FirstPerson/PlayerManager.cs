@@ -78,9 +78,8 @@ namespace UnityStandardAssets.Characters.FirstPerson
         {
             newPlayer.movementSettings.ForwardSpeed -= 0.2f;
  
-            // Tests moveSpeed, not ForwardSpeed, and the flag makes head tracking switch on at
-            // most once.
-            if (moveSpeed <= 8f && !oneTimeActivate)
+            // Head tracking switches on once speed falls to 8, and the flag keeps it to once.
+            if (newPlayer.movementSettings.ForwardSpeed <= 8f && !oneTimeActivate)
             {
                 oneTimeActivate = true;
                 transform.GetChild(0).GetComponent<GvrHead>().trackRotation = true;
