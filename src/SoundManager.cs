@@ -7,7 +7,7 @@ public class SoundManager : MonoBehaviour {
 
     private void Awake () {
         instance = this;
-        PlayMuisc(0);
+        PlayMusic(0);
     }
     private void Update () {
 
@@ -23,7 +23,7 @@ public class SoundManager : MonoBehaviour {
     /// Assumes exactly two music tracks: both are muted, then only index is unmuted and played, so
     /// index must be 0 or 1.
     /// </summary>
-    public void PlayMuisc (int index) {
+    public void PlayMusic (int index) {
         musics[0].mute = true;
         musics[1].mute = true;
         musics[index].mute = false;

@@ -153,7 +153,7 @@ public class VRInputManager : MonoBehaviour {
             CancelInvoke("OpenBlackImage");
             
 			InvokeRepeating("CloseBlackImage", 1f, 0.007f);
-			SoundManager.instance.PlayMuisc(1);
+			SoundManager.instance.PlayMusic(1);
 		}
 		
     }
