@@ -14,6 +14,6 @@ public class GameManager : MonoBehaviour {
     public void LoadLevel (string levelName) {
         foreach (GameObject level in levels)
             level.SetActive(level.name == levelName);
-        ScoreManager.instance.AssineMyScoreText();
+        ScoreManager.instance.AssignMyScoreText();
     }
 }

@@ -17,7 +17,7 @@ public class ScoreManager : MonoBehaviour {
     /// Must run before IncreaseScore, which writes to scoreMesh; it needs an object tagged
     /// "ScoreText".
     /// </summary>
-    public  void AssineMyScoreText  () {
+    public  void AssignMyScoreText  () {
         scoreMesh = GameObject.FindWithTag("ScoreText").GetComponent<TextMesh>();
         scoreMesh.text = "Total Score: " + score.ToString();
     }
