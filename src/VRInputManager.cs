@@ -165,7 +165,7 @@ public class VRInputManager : MonoBehaviour {
         if (blackImage.fillAmount <= 0)
         {
             
-			UnityStandardAssets.Characters.FirstPerson.PlayerManager.instance.StarRace();
+			UnityStandardAssets.Characters.FirstPerson.PlayerManager.instance.StartRace();
 
 			CancelInvoke("CloseBlackImage");
         }

@@ -42,7 +42,7 @@ namespace UnityStandardAssets.Characters.FirstPerson
         /// <summary>
         /// Turns physics on and ramps speed up in steps after a half second delay.
         /// </summary>
-        public void StarRace()
+        public void StartRace()
         {
             speed = 14;
 
