@@ -49,7 +49,7 @@ public class PlayerTriggerManager : MonoBehaviour {
                 //===player jump
                 UnityStandardAssets.Characters.FirstPerson.PlayerManager.instance.newPlayer.m_Jump = true;
 
-                // Turns the player toward the area's target for 2 seconds, then PrventPlayerLook
+                // Turns the player toward the area's target for 2 seconds, then PreventPlayerLook
                 // clears the flag.
                 if (other.GetComponent<JumpAreaManager>().lookAtFlag)
                 {
@@ -57,7 +57,7 @@ public class PlayerTriggerManager : MonoBehaviour {
 
                     UnityStandardAssets.Characters.FirstPerson.PlayerManager.instance.newPlayer.lookFlag = true;
 
-                    Invoke("PrventPlayerLook", 2f);
+                    Invoke("PreventPlayerLook", 2f);
                 }
                 //====spring animation play through jump area
                 if (other.GetComponent<JumpAreaManager>().springFlag)
@@ -87,7 +87,7 @@ public class PlayerTriggerManager : MonoBehaviour {
     /// <summary>
     /// Invoked by name from the jump case, so renaming it breaks that call.
     /// </summary>
-    private void PrventPlayerLook()
+    private void PreventPlayerLook()
     {
         UnityStandardAssets.Characters.FirstPerson.PlayerManager.instance.newPlayer.lookFlag = false;
     }
