@@ -24,9 +24,9 @@ public class SceneLoader : MonoBehaviour {
     IEnumerator WaitForReq ( WWW www ) {
         www = WWW.LoadFromCacheOrDownload ( androidUrl , 1);
         yield return www;
-        AssetBundle bundel = www.assetBundle;
+        AssetBundle bundle = www.assetBundle;
         if ( www.error == null ) {
-            string[] scenes = bundel.GetAllScenePaths (  );
+            string[] scenes = bundle.GetAllScenePaths (  );
             print ( Path.GetFileNameWithoutExtension ( scenes[0] ) );
             // Waits three seconds after the bundle is ready, then loads its first scene by file
             // name without extension.
