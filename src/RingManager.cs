@@ -26,7 +26,7 @@ public class RingManager : MonoBehaviour {
 
         // Below z1 or above z2 it turns back and flips the rotation's x, so spin reverses with
         // direction.
-        if (transform.transform.localPosition.z < z1)
+        if (transform.localPosition.z < z1)
         {
             moveRightFlag = true;
             // Needs a RotateManager on the same object, found in Start.
